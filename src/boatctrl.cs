@@ -1,0 +1,96 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class boatctrl : MonoBehaviour
+{
+    public Transform boat;
+    public TouchController ctrl;
+    [NonSerialized] public static int STICK_WALK;
+    [NonSerialized] public static int STICK_FIRE = 1;
+    [NonSerialized] public static int ZONE_PAUSE = 1;
+    [NonSerialized] public static int ZONE_SCREEN;
+    [NonSerialized] public static int ZONE_JUMP = 2;
+    [NonSerialized] public static int ZONE_GAME = 3;
+    [NonSerialized] public static int ZONE_ACTION = 4;
+    private float h;
+    private float v;
+    private float h2;
+    private float v2;
+    public Transform engineSpume;
+    public float addforce = 10f;
+    public GameObject[] cams;
+    /// <summary>
+    /// Start turns on cams[0], but the first release turns off cams[2] and turns on cams[3], or
+    /// cams[0] when the length is 3. cams needs at least three entries.
+    /// </summary>
+    public int icam = 2;
+
+    public virtual void Start()
+    {
+        cams[0].active = true;
+    }
+
+    public virtual void Update()
+    {
+        // Reset every frame, so the spume stops once the left stick is released.
+        h = 0;
+        v = 0;
+
+        if (ctrl != null)
+        {
+            var STICK_WALK = ctrl.GetStick(global::boatctrl.STICK_WALK);
+            var STICK_FIRE = ctrl.GetStick(global::boatctrl.STICK_FIRE);
+            var zone2 = ctrl.GetZone(global::boatctrl.ZONE_SCREEN);
+            var ZONE_PAUSE = ctrl.GetZone(global::boatctrl.ZONE_PAUSE);
+            var ZONE_JUMP = ctrl.GetZone(global::boatctrl.ZONE_JUMP);
+            var ZONE_GAME = ctrl.GetZone(global::boatctrl.ZONE_GAME);
+            var ZONE_ACTION = ctrl.GetZone(global::boatctrl.ZONE_ACTION);
+
+            if (ZONE_JUMP.JustUniReleased())
+            {
+                cams[icam].active = false;
+                icam++;
+                if (icam == cams.Length)
+                    icam = 0;
+                cams[icam].active = true;
+            }
+
+            if (ZONE_ACTION.UniPressed())
+            {
+            }
+
+            if (STICK_WALK.Pressed())
+            {
+                Vector2 vec = STICK_WALK.GetVec();
+                h = vec.x;
+                v = vec.y;
+                // With addforce 10, full deflection gives 5000 sideways, 15000 forward and a yaw
+                // of 3800.
+                boat.GetComponent<Rigidbody>().AddRelativeForce(h * addforce * 500f, 0f, v * addforce * 1.5f * 1000f);
+                boat.GetComponent<Rigidbody>().AddRelativeTorque(0, 3800 * h, 0f);
+            }
+
+            if (STICK_FIRE.Pressed())
+            {
+                Vector2 vec2 = STICK_FIRE.GetVec();
+                h2 = vec2.x;
+                v2 = vec2.y;
+                // The right stick drives forward and yaw only: 10000 and 5000 at full deflection.
+                boat.GetComponent<Rigidbody>().AddRelativeForce(0f, 0f, v2 * addforce * 1000f);
+                boat.GetComponent<Rigidbody>().AddRelativeTorque(0, 5000 * h2, 0f);
+            }
+
+            if (engineSpume != null)
+            {
+                // Emission follows only the left stick's y.
+                engineSpume.GetComponent<ParticleEmitter>().minEmission = Mathf.Abs(v) * 2;
+                engineSpume.GetComponent<ParticleEmitter>().maxEmission = Mathf.Abs(v) * 2;
+                engineSpume.GetComponent<ParticleEmitter>().Emit();
+            }
+
+            if (ZONE_GAME.UniPressed())
+                Application.LoadLevel("ExampleScene2");
+        }
+    }
+}
