@@ -114,7 +114,7 @@ public class Heli_android2 : MonoBehaviour {
         turnInput = 0.02f; ;
         thrustInput = 5000.0f;
 
-        if (ctrl != null) {
+        if (ctrl != null && queryUserInput) {
             TouchStick stick0 = ctrl.GetStick(STICK_WALK);
             TouchStick stick1 = ctrl.GetStick(STICK_FIRE);
             TouchZone tz = ctrl.GetZone(ZONE_SCREEN);

@@ -119,7 +119,7 @@ public class Heli_android2_ai : MonoBehaviour
         turnInput = 0f;
         thrustInput = 10000f;
 
-        if (ctrl != null)
+        if (ctrl != null && queryUserInput)
         {
             TouchStick STICK_WALK = ctrl.GetStick(Heli_android2_ai.STICK_WALK);
             TouchStick STICK_FIRE = ctrl.GetStick(Heli_android2_ai.STICK_FIRE);
