@@ -96,7 +96,7 @@ public class HelicopterTests : Scene
         heli.groundDustEffect = dust.transform;
         Engine.Frames(40);
         Assert.Equal(0.75f, heli.groundEffect, 3);
-        Assert.Equal(new Vector3(3, 0, 4).ToString(), dust.transform.position.ToString());
+        AssertNear(new Vector3(3, 0, 4), dust.transform.position);
         Assert.Equal(0.75f * 50, dust.minEmission, 2);
         Assert.Equal(0.75f * 50, dust.maxEmission, 2);
         Assert.Equal(10f, dust.worldVelocity.y);

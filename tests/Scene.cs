@@ -13,5 +13,17 @@ public abstract class Scene
 
     protected static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 
+    // The player's finger on a zone: down for one frame, let go in the next.
+    protected static void Tap(TouchZone zone)
+    {
+        zone.Press();
+        Engine.Frame();
+        zone.Release();
+        Engine.Frame();
+    }
+
+    protected static void AssertNear(Vector3 expected, Vector3 actual) =>
+        Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", got " + actual);
+
     protected static Vector2 Vec(float x, float y) => new Vector2(x, y);
 }

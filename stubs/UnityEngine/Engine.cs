@@ -110,14 +110,22 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; private set; } = "";
+        // How many times a level was loaded, so that a reload of the same level can be seen.
+        public static int loadCount { get; private set; }
         public static event Action quitting;
 
-        public static void LoadLevel(string name) => loadedLevelName = name;
+        public static void LoadLevel(string name)
+        {
+            loadedLevelName = name;
+            loadCount++;
+        }
+
         public static void Quit() => quitting?.Invoke();
 
         internal static void Reset()
         {
             loadedLevelName = "";
+            loadCount = 0;
             quitting = null;
         }
     }
