@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = fixedStep * Time.timeScale;
-            foreach (MonoBehaviour script in Scripts().Where(s => !s.started))
+            foreach (MonoBehaviour script in Scripts().Where(s => !s.started && Live(s)))
             {
                 script.started = true;
                 Call(script, "Start");
@@ -72,15 +72,15 @@ namespace UnityEngine
                 waiting.Add(new KeyValuePair<double, IEnumerator>(Time.now + ((routine.Current as WaitForSeconds)?.seconds ?? 0), routine));
         }
 
-        // The enabled scripts of active objects.
-        static List<MonoBehaviour> Scripts() =>
-            GameObject.all.Where(g => g.active).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
+        static List<MonoBehaviour> Scripts() => GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+
+        // Only the enabled scripts of active objects are called; a script may turn itself or another off.
+        static bool Live(MonoBehaviour script) => script.gameObject.active && script.enabled;
 
         static void Call(string methodName)
         {
-            foreach (MonoBehaviour script in Scripts())
-                if (script.gameObject.active && script.enabled)
-                    Call(script, methodName);
+            foreach (MonoBehaviour script in Scripts().Where(Live))
+                Call(script, methodName);
         }
 
         // Unity finds these methods by name on the script's own class.
