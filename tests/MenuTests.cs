@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +9,6 @@ public class MenuTests : Scene
     {
         Application.quitting += () => quit = true;
     }
-
-    static GameObject[] Cameras(int count) => Enumerable.Range(0, count).Select(i => new GameObject("camera " + i)).ToArray();
-
-    static bool[] Active(GameObject[] cams) => cams.Select(cam => cam.active).ToArray();
 
     [Fact]
     public void MainMenuStartsShowsCreditsUntilTappedAndQuits()

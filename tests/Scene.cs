@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,10 @@ public abstract class Scene
         zone.Release();
         Engine.Frame();
     }
+
+    protected static GameObject[] Cameras(int count) => Enumerable.Range(0, count).Select(i => new GameObject("camera " + i)).ToArray();
+
+    protected static bool[] Active(GameObject[] cams) => cams.Select(cam => cam.active).ToArray();
 
     protected static void AssertNear(Vector3 expected, Vector3 actual) =>
         Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", got " + actual);

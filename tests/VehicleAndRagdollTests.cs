@@ -29,7 +29,7 @@ public class VehicleAndRagdollTests : Scene
         TouchController ctrl = control.ctrl = Add<TouchController>("touch controls");
         var spume = Add<ParticleEmitter>("spume");
         control.engineSpume = spume.transform;
-        GameObject[] cams = control.cams = Enumerable.Range(0, 4).Select(i => new GameObject("camera " + i)).ToArray();
+        GameObject[] cams = control.cams = Cameras(4);
         foreach (GameObject cam in cams)
             cam.active = false;
 
@@ -50,7 +50,7 @@ public class VehicleAndRagdollTests : Scene
         foreach (var shown in new[] { new[] { true, false, false, true }, new[] { true, false, false, false }, new[] { false, true, false, false } })
         {
             Tap(ctrl.GetZone(2));
-            Assert.Equal(shown, cams.Select(cam => cam.active));
+            Assert.Equal(shown, Active(cams));
         }
         Assert.Equal("", Application.loadedLevelName);
         ctrl.GetZone(3).Press();
