@@ -21,10 +21,10 @@ public class boatctrl : MonoBehaviour
     public float addforce = 10f;
     public GameObject[] cams;
     /// <summary>
-    /// Start turns on cams[0], but the first release turns off cams[2] and turns on cams[3], or
-    /// cams[0] when the length is 3. cams needs at least three entries.
+    /// The camera that is on: Start turns on cams[0], and each release turns it off and the next
+    /// one on, wrapping.
     /// </summary>
-    public int icam = 2;
+    public int icam = 0;
 
     public virtual void Start()
     {

@@ -12,6 +12,12 @@ public class sumo_menux : MonoBehaviour
 	{
 	}
 
+	public virtual void Start()
+	{
+		// A level that was loaded while paused starts at full speed.
+		Time.timeScale = 1f;
+	}
+
 	public virtual void Update()
 	{
 		if (this.ctrl != null)

@@ -46,8 +46,8 @@ public class sumokocsiban : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        // This runs on every physics step while vehicle is set, both before and after the jump.
-        if (vehicle)
+        // The hip rides with the vehicle until the jump, then it is free to leave.
+        if (vehicle && !falling)
             hipbone.GetComponent<Rigidbody>().velocity = vehicle.GetComponent<Rigidbody>().velocity;
         h = 0;
         v = 0;

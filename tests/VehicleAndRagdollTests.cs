@@ -29,7 +29,7 @@ public class VehicleAndRagdollTests : Scene
         TouchController ctrl = control.ctrl = Add<TouchController>("touch controls");
         var spume = Add<ParticleEmitter>("spume");
         control.engineSpume = spume.transform;
-        GameObject[] cams = control.cams = Cameras(4);
+        GameObject[] cams = control.cams = Cameras(3);
         foreach (GameObject cam in cams)
             cam.active = false;
 
@@ -47,7 +47,7 @@ public class VehicleAndRagdollTests : Scene
         AssertNear(new Vector3(0, -1000, 0), boat.lastTorque);
         Assert.Equal(0.8f, spume.emitted, 4);
 
-        foreach (var shown in new[] { new[] { true, false, false, true }, new[] { true, false, false, false }, new[] { false, true, false, false } })
+        foreach (var shown in new[] { new[] { false, true, false }, new[] { false, false, true }, new[] { true, false, false } })
         {
             Tap(ctrl.GetZone(2));
             Assert.Equal(shown, Active(cams));
@@ -242,6 +242,7 @@ public class VehicleAndRagdollTests : Scene
         AssertPush(hip, 52500, 58000, 92500, 110200);
         Engine.Frame();
         AssertNear(Vector3.zero, hip.lastForce);
+        Assert.True(hip.velocity.y > 0);
 
         rider.Jump();
         Engine.Frame();
