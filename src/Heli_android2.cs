@@ -45,9 +45,9 @@ public class Heli_android2 : MonoBehaviour {
     float rotorPower;
     float rotorPitch;
     float rotorVolume;
-    private object mainRotorOriginalRotation;
+    private Quaternion mainRotorOriginalRotation;
     float mainRotorSpin;
-    private object rRotorOriginalRotation;
+    private Quaternion rRotorOriginalRotation;
     float rRotorSpin;
     public float pitchInput;
     public float turnInput;
@@ -110,8 +110,8 @@ public class Heli_android2 : MonoBehaviour {
 
         // These are reset every step, so releasing a stick returns to this gentle drift and steady
         // thrust.
-        pitchInput = 0.01f; ;
-        turnInput = 0.02f; ;
+        pitchInput = 0.01f;
+        turnInput = 0.02f;
         thrustInput = 5000.0f;
 
         if (ctrl != null && queryUserInput) {
