@@ -121,28 +121,28 @@ public class Heli_android2_ai : MonoBehaviour
 
         if (ctrl != null && queryUserInput)
         {
-            TouchStick STICK_WALK = ctrl.GetStick(Heli_android2_ai.STICK_WALK);
-            TouchStick STICK_FIRE = ctrl.GetStick(Heli_android2_ai.STICK_FIRE);
-            TouchZone zone2 = ctrl.GetZone(Heli_android2_ai.ZONE_SCREEN);
-            TouchZone ZONE_PAUSE = ctrl.GetZone(global::Heli_android2_ai.ZONE_PAUSE);
+            TouchStick walkStick = ctrl.GetStick(STICK_WALK);
+            TouchStick fireStick = ctrl.GetStick(STICK_FIRE);
+            TouchZone screenZone = ctrl.GetZone(ZONE_SCREEN);
+            TouchZone pauseZone = ctrl.GetZone(ZONE_PAUSE);
 
-            if (STICK_WALK.Pressed())
+            if (walkStick.Pressed())
             {
-                Vector2 vec2 = STICK_WALK.GetVec();
-                pitchInput = vec2.y;
+                Vector2 vec = walkStick.GetVec();
+                pitchInput = vec.y;
                 // Full deflection gives a pitch of 0.5 and a turn of about 0.31.
                 pitchInput *= 0.5f;
-                turnInput = vec2.x;
+                turnInput = vec.x;
                 turnInput /= 3.2f;
             }
 
-            if (STICK_FIRE.Pressed())
+            if (fireStick.Pressed())
             {
-                Vector2 xStickVec = STICK_FIRE.GetVec();
+                Vector2 vec = fireStick.GetVec();
                 // Pushing up gives negative thrust, halved above 0.1: y = 1 gives -17500, y = -1
                 // gives 35000.
-                thrustInput = -xStickVec.y * 35000f;
-                if (xStickVec.y > 0.1f)
+                thrustInput = -vec.y * 35000f;
+                if (vec.y > 0.1f)
                     thrustInput /= 2f;
             }
         }
@@ -164,20 +164,13 @@ public class Heli_android2_ai : MonoBehaviour
                 groundDustEffect.position = particleSystemPosition;
                 groundDustEffect.GetComponent<ParticleEmitter>().minEmission = groundEffect * rotorPower * 50;
                 groundDustEffect.GetComponent<ParticleEmitter>().maxEmission = groundEffect * rotorPower * 50;
-                // worldVelocity is a struct, so each component is read, set and written back. The
-                // dust drifts against the tilt of the rotor, with y fixed at 10.
-                float x = -transform.up.x * 10;
-                Vector3 oldCloudVel = groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity;
-                oldCloudVel.x = x;
-                groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity = oldCloudVel;
-                int yawhh = 10;
-                Vector3 oldCloudVelYaw = groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity;
-                oldCloudVelYaw.y = yawhh;
-                groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity = oldCloudVelYaw;
-                float z = -transform.up.z * 10;
-                Vector3 oldCloudVelZ = groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity;
-                oldCloudVelZ.z = z;
-                groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity = oldCloudVelZ;
+                // worldVelocity is a struct, so it is read, set and written back. The dust drifts
+                // against the tilt of the rotor, with y fixed at 10.
+                Vector3 dustVelocity = groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity;
+                dustVelocity.x = -transform.up.x * 10;
+                dustVelocity.y = 10;
+                dustVelocity.z = -transform.up.z * 10;
+                groundDustEffect.GetComponent<ParticleEmitter>().worldVelocity = dustVelocity;
                 groundDustEffect.GetComponent<ParticleEmitter>().Emit();
             }
         }

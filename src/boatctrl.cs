@@ -39,15 +39,15 @@ public class boatctrl : MonoBehaviour
 
         if (ctrl != null)
         {
-            var STICK_WALK = ctrl.GetStick(global::boatctrl.STICK_WALK);
-            var STICK_FIRE = ctrl.GetStick(global::boatctrl.STICK_FIRE);
-            var zone2 = ctrl.GetZone(global::boatctrl.ZONE_SCREEN);
-            var ZONE_PAUSE = ctrl.GetZone(global::boatctrl.ZONE_PAUSE);
-            var ZONE_JUMP = ctrl.GetZone(global::boatctrl.ZONE_JUMP);
-            var ZONE_GAME = ctrl.GetZone(global::boatctrl.ZONE_GAME);
-            var ZONE_ACTION = ctrl.GetZone(global::boatctrl.ZONE_ACTION);
+            var walkStick = ctrl.GetStick(STICK_WALK);
+            var fireStick = ctrl.GetStick(STICK_FIRE);
+            var screenZone = ctrl.GetZone(ZONE_SCREEN);
+            var pauseZone = ctrl.GetZone(ZONE_PAUSE);
+            var jumpZone = ctrl.GetZone(ZONE_JUMP);
+            var gameZone = ctrl.GetZone(ZONE_GAME);
+            var actionZone = ctrl.GetZone(ZONE_ACTION);
 
-            if (ZONE_JUMP.JustUniReleased())
+            if (jumpZone.JustUniReleased())
             {
                 cams[icam].active = false;
                 icam++;
@@ -56,13 +56,13 @@ public class boatctrl : MonoBehaviour
                 cams[icam].active = true;
             }
 
-            if (ZONE_ACTION.UniPressed())
+            if (actionZone.UniPressed())
             {
             }
 
-            if (STICK_WALK.Pressed())
+            if (walkStick.Pressed())
             {
-                Vector2 vec = STICK_WALK.GetVec();
+                Vector2 vec = walkStick.GetVec();
                 h = vec.x;
                 v = vec.y;
                 // With addforce 10, full deflection gives 5000 sideways, 15000 forward and a yaw
@@ -71,9 +71,9 @@ public class boatctrl : MonoBehaviour
                 boat.GetComponent<Rigidbody>().AddRelativeTorque(0, 3800 * h, 0f);
             }
 
-            if (STICK_FIRE.Pressed())
+            if (fireStick.Pressed())
             {
-                Vector2 vec2 = STICK_FIRE.GetVec();
+                Vector2 vec2 = fireStick.GetVec();
                 h2 = vec2.x;
                 v2 = vec2.y;
                 // The right stick drives forward and yaw only: 10000 and 5000 at full deflection.
@@ -89,7 +89,7 @@ public class boatctrl : MonoBehaviour
                 engineSpume.GetComponent<ParticleEmitter>().Emit();
             }
 
-            if (ZONE_GAME.UniPressed())
+            if (gameZone.UniPressed())
                 Application.LoadLevel("ExampleScene2");
         }
     }

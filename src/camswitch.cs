@@ -17,8 +17,8 @@ public class camswitch : MonoBehaviour
     {
         if (ctrl != null)
         {
-            TouchZone ZONE_CAM = ctrl.GetZone(global::camswitch.ZONE_CAM);
-            if (ZONE_CAM.JustUniReleased())
+            TouchZone camZone = ctrl.GetZone(ZONE_CAM);
+            if (camZone.JustUniReleased())
             {
                 camnum++;
                 if (camnum == cams.Length)

@@ -52,8 +52,8 @@ public class sumodemo6d : MonoBehaviour
 
         if (ctrl != null)
         {
-            TouchZone ZONE_JUMP = ctrl.GetZone(global::sumodemo6d.ZONE_JUMP);
-            if (ZONE_JUMP.UniPressed())
+            TouchZone jumpZone = ctrl.GetZone(ZONE_JUMP);
+            if (jumpZone.UniPressed())
             {
                 // csuklofix is only switched off when fixoff is set.
                 if (fixoff)

@@ -54,17 +54,17 @@ public class sumokocsiban : MonoBehaviour
 
         if (ctrl != null)
         {
-            var STICK_WALK = ctrl.GetStick(global::sumokocsiban.STICK_WALK);
-            var STICK_FIRE = ctrl.GetStick(global::sumokocsiban.STICK_FIRE);
-            var zone2 = ctrl.GetZone(global::sumokocsiban.ZONE_SCREEN);
-            var ZONE_PAUSE = ctrl.GetZone(global::sumokocsiban.ZONE_PAUSE);
-            var ZONE_SHOOT = ctrl.GetZone(global::sumokocsiban.ZONE_SHOOT);
-            var ZONE_JUMP = ctrl.GetZone(global::sumokocsiban.ZONE_JUMP);
+            var walkStick = ctrl.GetStick(STICK_WALK);
+            var fireStick = ctrl.GetStick(STICK_FIRE);
+            var screenZone = ctrl.GetZone(ZONE_SCREEN);
+            var pauseZone = ctrl.GetZone(ZONE_PAUSE);
+            var shootZone = ctrl.GetZone(ZONE_SHOOT);
+            var jumpZone = ctrl.GetZone(ZONE_JUMP);
             // The pause zone reloads "sphystest4".
-            if (ZONE_PAUSE.UniPressed())
+            if (pauseZone.UniPressed())
                 Application.LoadLevel("sphystest4");
             // jumpdone, set in Jump2, allows only one jump.
-            if (ZONE_JUMP.UniPressed() && !jumpdone)
+            if (jumpZone.UniPressed() && !jumpdone)
             {
                 // The anchors are switched off before the push, so the body is free to leave. Each
                 // anchor is optional.
