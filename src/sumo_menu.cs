@@ -15,46 +15,46 @@ public class sumo_menu : MonoBehaviour
 	{
 		if (this.ctrl != null)
 		{
-			TouchZone zone = this.ctrl.GetZone(sumo_menu.ZONE_START);
-			TouchZone zone2 = this.ctrl.GetZone(sumo_menu.ZONE_CREDITS);
-			TouchZone zone3 = this.ctrl.GetZone(sumo_menu.ZONE_QUIT);
-			TouchZone zone4 = this.ctrl.GetZone(sumo_menu.ZONE_CREDITSALL);
+			TouchZone startZone = this.ctrl.GetZone(sumo_menu.ZONE_START);
+			TouchZone creditsZone = this.ctrl.GetZone(sumo_menu.ZONE_CREDITS);
+			TouchZone quitZone = this.ctrl.GetZone(sumo_menu.ZONE_QUIT);
+			TouchZone creditsAllZone = this.ctrl.GetZone(sumo_menu.ZONE_CREDITSALL);
 			// The credits overlay is hidden every frame until the credits button sets the flag, so
 			// it starts hidden.
 			if (!this.showincredits)
 			{
-				zone4.Disable();
-				zone4.Hide();
+				creditsAllZone.Disable();
+				creditsAllZone.Hide();
 			}
-			if (zone.UniPressed())
+			if (startZone.UniPressed())
 			{
 				Application.LoadLevel("sumo_menu3");
 			}
-			if (zone.JustUniReleased())
+			if (startZone.JustUniReleased())
 			{
 			}
-			if (zone2.UniPressed())
+			if (creditsZone.UniPressed())
 			{
-				zone4.Enable();
-				zone4.Show();
+				creditsAllZone.Enable();
+				creditsAllZone.Show();
 				this.showincredits = true;
 			}
-			if (zone2.JustUniReleased())
+			if (creditsZone.JustUniReleased())
 			{
 			}
-			if (zone3.UniPressed())
+			if (quitZone.UniPressed())
 			{
 				Application.Quit();
 			}
-			if (zone3.JustUniReleased())
+			if (quitZone.JustUniReleased())
 			{
 			}
 			// Tapping the open overlay clears the flag, and the next frame hides it again.
-			if (zone4.UniPressed())
+			if (creditsAllZone.UniPressed())
 			{
 				this.showincredits = false;
 			}
-			if (zone4.JustUniReleased())
+			if (creditsAllZone.JustUniReleased())
 			{
 			}
 			return;

@@ -13,11 +13,11 @@ public class sumo_menu2 : MonoBehaviour
 		if (this.ctrl != null)
 		{
 			// Any release on the credits screen returns to the main menu scene.
-			TouchZone zone = this.ctrl.GetZone(sumo_menu2.ZONE_CREDITSALL);
-			if (zone.UniPressed())
+			TouchZone creditsAllZone = this.ctrl.GetZone(sumo_menu2.ZONE_CREDITSALL);
+			if (creditsAllZone.UniPressed())
 			{
 			}
-			if (zone.JustUniReleased())
+			if (creditsAllZone.JustUniReleased())
 			{
 				Application.LoadLevel("sumo_menu");
 			}

@@ -15,28 +15,28 @@ public class sumo_menu3 : MonoBehaviour
 	{
 		if (this.ctrl != null)
 		{
-			TouchZone zone = this.ctrl.GetZone(sumo_menu3.ZONE_STUNT1);
-			TouchZone zone2 = this.ctrl.GetZone(sumo_menu3.ZONE_STUNT2);
-			TouchZone zone3 = this.ctrl.GetZone(sumo_menu3.ZONE_STUNT3);
-			if (zone.UniPressed())
+			TouchZone stunt1Zone = this.ctrl.GetZone(sumo_menu3.ZONE_STUNT1);
+			TouchZone stunt2Zone = this.ctrl.GetZone(sumo_menu3.ZONE_STUNT2);
+			TouchZone stunt3Zone = this.ctrl.GetZone(sumo_menu3.ZONE_STUNT3);
+			if (stunt1Zone.UniPressed())
 			{
 				Application.LoadLevel("sphystest8");
 			}
-			if (zone.JustUniReleased())
+			if (stunt1Zone.JustUniReleased())
 			{
 			}
-			if (zone2.UniPressed())
+			if (stunt2Zone.UniPressed())
 			{
 				Application.LoadLevel("sphystest8a1");
 			}
-			if (zone2.JustUniReleased())
+			if (stunt2Zone.JustUniReleased())
 			{
 			}
-			if (zone3.UniPressed())
+			if (stunt3Zone.UniPressed())
 			{
 				Application.LoadLevel("sphystest4");
 			}
-			if (zone3.JustUniReleased())
+			if (stunt3Zone.JustUniReleased())
 			{
 			}
 			return;

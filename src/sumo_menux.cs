@@ -22,17 +22,17 @@ public class sumo_menux : MonoBehaviour
 	{
 		if (this.ctrl != null)
 		{
-			TouchZone zone = this.ctrl.GetZone(sumo_menux.ZONE_PAUSE);
-			TouchZone zone2 = this.ctrl.GetZone(sumo_menux.ZONE_QUIT);
-			TouchZone zone3 = this.ctrl.GetZone(sumo_menux.ZONE_CAM);
-			TouchZone zone4 = this.ctrl.GetZone(sumo_menux.ZONE_UP);
-			TouchZone zone5 = this.ctrl.GetZone(sumo_menux.ZONE_REPLAY);
-			TouchZone zone6 = this.ctrl.GetZone(sumo_menux.ZONE_GAME1);
-			TouchZone zone7 = this.ctrl.GetZone(sumo_menux.ZONE_GAME2);
-			TouchZone zone8 = this.ctrl.GetZone(sumo_menux.ZONE_GAME3);
-			TouchZone zone9 = this.ctrl.GetZone(sumo_menux.ZONE_GAME4);
-			TouchZone zone10 = this.ctrl.GetZone(sumo_menux.ZONE_GAME5);
-			if (zone.JustUniReleased())
+			TouchZone pauseZone = this.ctrl.GetZone(sumo_menux.ZONE_PAUSE);
+			TouchZone quitZone = this.ctrl.GetZone(sumo_menux.ZONE_QUIT);
+			TouchZone camZone = this.ctrl.GetZone(sumo_menux.ZONE_CAM);
+			TouchZone upZone = this.ctrl.GetZone(sumo_menux.ZONE_UP);
+			TouchZone replayZone = this.ctrl.GetZone(sumo_menux.ZONE_REPLAY);
+			TouchZone game1Zone = this.ctrl.GetZone(sumo_menux.ZONE_GAME1);
+			TouchZone game2Zone = this.ctrl.GetZone(sumo_menux.ZONE_GAME2);
+			TouchZone game3Zone = this.ctrl.GetZone(sumo_menux.ZONE_GAME3);
+			TouchZone game4Zone = this.ctrl.GetZone(sumo_menux.ZONE_GAME4);
+			TouchZone game5Zone = this.ctrl.GetZone(sumo_menux.ZONE_GAME5);
+			if (pauseZone.JustUniReleased())
 			{
 				// Toggles between full speed and frozen; any other time scale counts as not 1, so
 				// a pause press resets it to 1.
@@ -47,7 +47,7 @@ public class sumo_menux : MonoBehaviour
 			}
 			// Cycles through cams with wraparound, e.g. with 3 cameras the index goes 0, 1, 2, 0.
 			// Every camera is deactivated before one is enabled, so exactly one stays active.
-			if (this.camswitch && zone3.JustUniReleased())
+			if (this.camswitch && camZone.JustUniReleased())
 			{
 				this.camnum++;
 				if (this.camnum == this.cams.Length)
@@ -62,11 +62,11 @@ public class sumo_menux : MonoBehaviour
 				}
 				this.cams[this.camnum].active = true;
 			}
-			if (zone2.UniPressed())
+			if (quitZone.UniPressed())
 			{
 				Application.Quit();
 			}
-			if (zone4.JustUniReleased())
+			if (upZone.JustUniReleased())
 			{
 				// Returns to the menu only from one of the five named game levels; elsewhere the
 				// button does nothing.
@@ -76,7 +76,7 @@ public class sumo_menux : MonoBehaviour
 				}
 			}
 			// Restarts by reloading whichever game level is currently loaded.
-			if (zone5.JustUniReleased())
+			if (replayZone.JustUniReleased())
 			{
 				if (Application.loadedLevelName == this.game1)
 				{
@@ -99,23 +99,23 @@ public class sumo_menux : MonoBehaviour
 					Application.LoadLevel(this.game5);
 				}
 			}
-			if (zone6.UniPressed())
+			if (game1Zone.UniPressed())
 			{
 				Application.LoadLevel(this.game1);
 			}
-			if (zone7.UniPressed())
+			if (game2Zone.UniPressed())
 			{
 				Application.LoadLevel(this.game2);
 			}
-			if (zone8.UniPressed())
+			if (game3Zone.UniPressed())
 			{
 				Application.LoadLevel(this.game3);
 			}
-			if (zone9.UniPressed())
+			if (game4Zone.UniPressed())
 			{
 				Application.LoadLevel(this.game4);
 			}
-			if (zone10.UniPressed())
+			if (game5Zone.UniPressed())
 			{
 				Application.LoadLevel(this.game5);
 			}
