@@ -61,9 +61,9 @@ public class sumodemo6d : MonoBehaviour
                 if (helijumper)
                 {
                     // Hip-local push: 1000–2599 up and 2700–4199 forward, with maxima excluded.
-                    int jx1 = UnityEngine.Random.Range(1000, 2600);
-                    int jz1 = UnityEngine.Random.Range(2700, 4200);
-                    hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jx1, jz1);
+                    int jy = UnityEngine.Random.Range(1000, 2600);
+                    int jz = UnityEngine.Random.Range(2700, 4200);
+                    hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jy, jz);
                 }
             }
         }
@@ -138,17 +138,17 @@ public class sumodemo6d : MonoBehaviour
 
     public virtual void Jump()
     {
-        int jx = UnityEngine.Random.Range(22500, 33500);
+        int jy = UnityEngine.Random.Range(22500, 33500);
         int jz = UnityEngine.Random.Range(33500, 42500);
-        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jx, jz);
+        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jy, jz);
         jumpdone = true;
     }
 
     public virtual void Jump2()
     {
-        int jx = UnityEngine.Random.Range(63500, 80500);
+        int jy = UnityEngine.Random.Range(63500, 80500);
         int jz = UnityEngine.Random.Range(7700, 15200);
-        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jx, jz);
+        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jy, jz);
         jumpdone = true;
     }
 }

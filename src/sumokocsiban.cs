@@ -86,18 +86,18 @@ public class sumokocsiban : MonoBehaviour
 
     public virtual void Jump()
     {
-        int jx = UnityEngine.Random.Range(87500, 93500);
+        int jy = UnityEngine.Random.Range(87500, 93500);
         int jz = UnityEngine.Random.Range(73500, 82500);
-        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jx, jz);
+        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jy, jz);
         jumpdone = true;
     }
 
     public virtual void Jump2()
     {
         // Hip-local push: 52500–57999 up and 92500–110199 forward.
-        int jx = UnityEngine.Random.Range(52500, 58000);
+        int jy = UnityEngine.Random.Range(52500, 58000);
         int jz = UnityEngine.Random.Range(92500, 110200);
-        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jx, jz);
+        hipbone.GetComponent<Rigidbody>().AddRelativeForce(0f, jy, jz);
         jumpdone = true;
     }
 }
