@@ -16,11 +16,9 @@ public class DrawWaypointGizmos_Script : MonoBehaviour
 	{
 		Component[] componentsInChildren = this.gameObject.GetComponentsInChildren(typeof(Transform));
 		int num = 0;
-		Component[] array = componentsInChildren;
-		int num2 = array.Length;
-		while (num < num2)
+		while (num < componentsInChildren.Length)
 		{
-			Transform transform = (Transform)array[num];
+			Transform transform = (Transform)componentsInChildren[num];
 			num++;
 			Gizmos.DrawSphere(transform.position, 1f);
 		}

@@ -47,7 +47,7 @@ public class fixjointRotate : MonoBehaviour
         // Turning stops only while realrotate is 20 or more; nothing here changes realrotate, so
         // the limit depends on whatever sets it.
         if (rotate && !(realrotate >= 20))
-            rfixjoint.transform.Rotate(1 * rspeed, 0f, 0f);
+            rfixjoint.transform.Rotate(rspeed, 0f, 0f);
         // GetKeyDown fires once per press, so each press applies one force along the right foot's
         // local axes.
         if (Input.GetKeyDown("x"))
